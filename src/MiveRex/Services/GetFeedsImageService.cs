@@ -1,0 +1,70 @@
+using DataMongo;
+using DataMongo.Entities;
+using Quartz;
+using System;
+using System.IO;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace MiveRex.Services
+{
+    /// <summary>
+    /// Quartz job that re-fetches the picture of every stored item and rewrites its image field.
+    /// </summary>
+    public class GetFeedsImageService : IJob
+    {
+        public void Execute(JobExecutionContext context)
+        {
+            GetFeedImage();
+        }
+
+        public static void GetFeedImage()
+        {
+            var repositoryFeedPost = new RepositoryBaseMongo("FeedPost");
+            var feedPostList = repositoryFeedPost.GetAll<FeedPost>();
+
+            // Items are visited highest running number first, so the newest items get their
+            // pictures before older ones.
+            foreach (var item in feedPostList.OrderByDescending(x => x.FeedPostId))
+            {
+                string url = UtilityService.GetImageUrlFromSite(item.SourceLink);
+
+                if (url != null)
+                {
+                    string path = AppDomain.CurrentDomain.BaseDirectory + "Content\\FeedImages\\";
+
+                    if (!Directory.Exists(path))
+                    {
+                        Directory.CreateDirectory(path);
+                    }
+
+                    // The file name comes from the title alone, so two items whose cleaned titles
+                    // match write to the same file, and the later download replaces the earlier
+                    // one.
+                    string newPath = AppDomain.CurrentDomain.BaseDirectory +
+                                     "Content\\FeedImages\\" +
+                                     UtilityService.RemoveSpecialCharacters(item.Title) + ".jpg";
+                    var imgDown = UtilityService.DownloadImageFromUrl(url, newPath);
+
+                    if (imgDown == true)
+                    {
+                        item.ImageURL1 = UtilityService.RemoveSpecialCharacters(item.Title) + ".jpg";
+                    }
+                    else
+                    {
+                        // A failed download clears any earlier image name, so a stored item can
+                        // lose its picture on a rerun.
+                        item.ImageURL1 = null;
+                    }
+                }
+                else
+                {
+                    item.ImageURL1 = null;
+                }
+                // Every item is written back, including those without a picture.
+                repositoryFeedPost.InsertOrUpdate<FeedPost>(item);
+            }
+        }
+    }
+}

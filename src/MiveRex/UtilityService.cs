@@ -1,0 +1,247 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Configuration;
+using System.Linq;
+using System.Web;
+using System.Net;
+using System.Threading;
+using MongoDB.Driver.Builders;
+using DataMongo.Entities;
+using DataMongo;
+using System.Web.Configuration;
+using ExtendedMongoMembership;
+
+namespace MiveRex
+{
+    public static class UtilityService
+    {
+
+        public static string GetImageUrlFromSite(string stringUrl)
+        {
+
+            string html = string.Empty;
+            using (WebClient client = new WebClient())
+            {
+                html = client.DownloadString(stringUrl);
+            }
+
+            List<Uri> LinksList = new List<Uri>();
+
+            //Matching IMG Tag
+            string _tagRegex = @"<img[^>]*?src\s*=\s*[""']?([^'"" >]+?)[ '""][^>]*?>";
+
+            MatchCollection imgTags = Regex.Matches(html, _tagRegex, RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+            try
+            {
+                if (imgTags.Count > 0)
+                {
+
+                    foreach (Match match in imgTags)
+                    {
+                        string imgUrl = match.Groups[1].Value;
+                        // A relative src makes this Uri constructor throw, which ends the whole
+                        // scan and returns null through the catch below.
+                        string lowerImgurl =  new Uri(imgUrl).ToString().ToLower();
+                        // The URL must sit under one of these media-style folders before the file
+                        // checks are applied.
+                        if (lowerImgurl.Contains("/media/") || lowerImgurl.Contains("/assets/img/") || lowerImgurl.Contains("/assets/images/") || lowerImgurl.Contains("/assets/") || lowerImgurl.Contains("/images/article/") || lowerImgurl.Contains("/images/") || lowerImgurl.Contains("/files/"))
+                        {
+                            // PNG files and anything under an ads folder are skipped, even if they
+                            // are in a media folder.
+                            if (!lowerImgurl.Contains("/ads/") && (!lowerImgurl.Contains(".png")))
+                            {
+                                if (lowerImgurl.Contains(".jpg") || lowerImgurl.Contains(".jpeg"))
+                                {
+                                    // The lowercased URL itself must contain both "height" and
+                                    // "width", so only sized image URLs qualify. The first such
+                                    // match is returned in lowercase.
+                                    if (!lowerImgurl.Contains(".gif") && (lowerImgurl.Contains("height") && lowerImgurl.Contains("width"))) { 
+                                    string imageUrl = lowerImgurl;
+                                    return imageUrl;
+                                    }
+                                }
+                            }
+                        }
+                    }
+
+                }
+
+                return null;
+            }
+            catch (Exception ex)
+            {
+                return null;
+            }
+        }
+     
+
+        public static string GetFacebookShareLink(int feedpostId)
+        {
+
+            RepositoryBaseMongo repo = new RepositoryBaseMongo("FeedPost");
+            List<FeedPost> getFeedWisedetail = repo.GetAll<FeedPost>().Where(f => f.FeedPostId == feedpostId).ToList();
+
+
+            // When no post has this id, the link is built from a default-constructed FeedPost.
+            FeedPost feeds = new FeedPost();
+
+            if (getFeedWisedetail.Count > 0)
+            {
+                feeds = getFeedWisedetail[0];
+            }
+
+            // Apostrophes become backticks because this link ends up inside a single-quoted
+            // JavaScript string. The title is escaped here and the whole URL is escaped again
+            // below as a query value.
+            var url = ConfigurationManager.AppSettings["ShareLinkUrl"].ToString() + "/Feed/" + feeds.FeedPostId + "/" + Uri.EscapeDataString(feeds.Title.Replace("'", "`"));
+
+            // The popup size passed to popup_share is 800 by 320.
+            var ShareLink = "javascript:popup_share('http://www.facebook.com/sharer.php?u=" + Uri.EscapeDataString(url) + "&t=Share',800,320)";
+
+            return ShareLink;
+        }
+
+
+        public static string GettwitterShareLink(int feedpostId)
+        {
+
+            RepositoryBaseMongo repo = new RepositoryBaseMongo("FeedPost");
+            List<FeedPost> getFeedWisedetail = repo.GetAll<FeedPost>().Where(f => f.FeedPostId == feedpostId).ToList();
+
+
+            FeedPost feeds = new FeedPost();
+
+            if (getFeedWisedetail.Count > 0)
+            {
+                feeds = getFeedWisedetail[0];
+            }
+
+            var url = ConfigurationManager.AppSettings["ShareLinkUrl"].ToString() + "/Feed/" + feeds.FeedPostId + "/" + Uri.EscapeDataString(feeds.Title.Replace("'", "`"));
+
+            // The share text is only the escaped post URL, with no separate title parameter.
+            var ShareLink = "javascript:popup_share('http://twitter.com/home?status=" + Uri.EscapeDataString(url) + "',800,320)";
+
+            return ShareLink;
+        }
+
+
+        public static string GetSourceNameById(int id)
+        {
+            RepositoryBaseMongo repo = new RepositoryBaseMongo("Source");
+            List<Source> getFeedWisedetail = repo.GetAll<Source>().Where(f => f.SourceId == id).ToList();
+
+
+            // With no match, the ShortDescription of a new Source is returned.
+            Source feeds = new Source();
+
+            if (getFeedWisedetail.Count > 0)
+            {
+                feeds = getFeedWisedetail[0];
+            }
+
+            return feeds.ShortDescription;
+        }
+
+        public static string GetCategoryNameById(int id)
+        {
+            RepositoryBaseMongo repo = new RepositoryBaseMongo("Category");
+            List<Category> getFeedWisedetail = repo.GetAll<Category>().Where(f => f.CategoryId == id).ToList();
+
+
+            // With no match, the ShortDescription of a new Category is returned.
+            Category category = new Category();
+
+            if (getFeedWisedetail.Count > 0)
+            {
+                category = getFeedWisedetail[0];
+            }
+
+            return category.ShortDescription;
+        }
+
+        /// <summary>
+        /// Letters, digits and underscores are kept, spaces and dots become hyphens, and everything
+        /// else is dropped. For example, "Hello World.v2!" becomes "Hello-World-v2".
+        /// </summary>
+        public static string RemoveSpecialCharacters(string str)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in str)
+            {
+                if ((c >= '0' && c <= '9') || (c >= 'A' && c <= 'Z') || (c >= 'a' && c <= 'z') || c == '.' || c == '_')
+                {
+                    // A dot passes the check above but is written only as the hyphen below.
+                    if (c != '.')
+                    {
+                        sb.Append(c);
+                    }
+                }
+                if (c == ' ' || c == '.')
+                {
+                    sb.Append('-');
+                }
+            }
+            return sb.ToString();
+        }
+
+        public static int GetSourceFeedCount(int sourceId)
+
+        {
+
+            RepositoryBaseMongo repo = new RepositoryBaseMongo("FeedPost");
+            // Counts every FeedPost whose SourceId matches the given id.
+            List<FeedPost> getFeedWisedetail = repo.GetAll<FeedPost>().Where(f => f.SourceId == sourceId).ToList();
+
+            return getFeedWisedetail.Count();
+
+
+        }
+
+        public static int GeTagFeedsCount(int categoryId)
+        {
+            RepositoryBaseMongo repo = new RepositoryBaseMongo("FeedPost");
+            // Counts every FeedPost whose CategoryId matches the given id.
+            List<FeedPost> feedsList = repo.GetAll<FeedPost>().Where(f => f.CategoryId == categoryId).ToList();
+
+            return feedsList.Count();
+        }
+
+        public static string GetTagbyCategory(int categoryId)
+        {
+            RepositoryBaseMongo repo = new RepositoryBaseMongo("Category");
+            List<Category> getFeedWisedetail = repo.GetAll<Category>().Where(f => f.CategoryId == categoryId).ToList();
+
+
+            // With no match, the Tag of a new Category is returned.
+            Category category = new Category();
+
+            if (getFeedWisedetail.Count > 0)
+            {
+                category = getFeedWisedetail[0];
+            }
+            return category.Tag;
+        }
+
+
+        public static bool DownloadImageFromUrl(string imageUrl, string saveurl)
+        {
+            try
+            {
+                WebClient webClient = new WebClient();
+                // Any download or file-write exception is reported as false, not rethrown.
+                webClient.DownloadFile(imageUrl, saveurl);
+                // Each successful download waits a further second before returning true.
+                Thread.Sleep(1000);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                return false;
+            }
+        }
+    }
+
+}
