@@ -7,11 +7,9 @@ using System.Linq;
 using System.Web;
 using System.Net;
 using System.Threading;
-using MongoDB.Driver.Builders;
 using DataMongo.Entities;
 using DataMongo;
 using System.Web.Configuration;
-using ExtendedMongoMembership;
 
 namespace MiveRex
 {

@@ -4,12 +4,10 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Security;
-using ExtendedMongoMembership;
 using DataMongo;
 using DataMongo.Entities;
 using WebMatrix.WebData;
 using MiveRex.Services;
-using ExtendedMongoMembership.Entities;
 
 namespace MiveRex.Controllers
 {
@@ -455,12 +453,13 @@ namespace MiveRex.Controllers
         public ActionResult ExtractSource(int id)
         {
             GetFeedsService.GetRssFeedBySource(id);
-            return RedirectToAction("SourceDetail");
+            return RedirectToAction("SourceDetail", new { sourceid = id });
         }
         public ActionResult ExtractSourceUrl(int id)
         {
             GetFeedsService.GetRssFeedBySourceUrl(id);
-            return RedirectToAction("SourceDetail");
+            int sourceid = new RepositoryBaseMongo("SourceDetail").GetAll<SourceDetail>().Where(f => f.SourceDetailId == id).Select(f => f.SourceId).FirstOrDefault();
+            return RedirectToAction("SourceDetail", new { sourceid });
         }
 
         #endregion

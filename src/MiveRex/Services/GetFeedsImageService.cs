@@ -4,6 +4,7 @@ using Quartz;
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
 
@@ -14,9 +15,10 @@ namespace MiveRex.Services
     /// </summary>
     public class GetFeedsImageService : IJob
     {
-        public void Execute(JobExecutionContext context)
+        public Task Execute(IJobExecutionContext context)
         {
             GetFeedImage();
+            return Task.CompletedTask;
         }
 
         public static void GetFeedImage()

@@ -4,6 +4,7 @@ using Quartz;
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
 
@@ -15,9 +16,10 @@ namespace MiveRex.Services
     /// </summary>
     public class GetFeedsService : IJob
     {
-        public void Execute(JobExecutionContext context)
+        public Task Execute(IJobExecutionContext context)
         {
             GetRSSFeeds();
+            return Task.CompletedTask;
         }
 
         /// <summary>
