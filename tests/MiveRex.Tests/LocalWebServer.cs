@@ -8,7 +8,7 @@ using System.Threading;
 namespace MiveRex.Tests
 {
     /// <summary>
-    /// Serves fixed pages on 127.0.0.1 for the tests; an unknown path gives 404.
+    /// Serves fixed pages on 127.0.0.1 for the tests; any other path gives a page with no picture.
     /// </summary>
     public sealed class LocalWebServer : IDisposable
     {
@@ -40,10 +40,9 @@ namespace MiveRex.Tests
                 try { context = listener.GetContext(); }
                 catch (Exception) { return; }
                 byte[] body;
-                if (Pages.TryGetValue(context.Request.Url.PathAndQuery, out body))
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                else
-                    context.Response.StatusCode = 404;
+                if (!Pages.TryGetValue(context.Request.Url.PathAndQuery, out body))
+                    body = Encoding.UTF8.GetBytes("<p>no picture</p>");
+                context.Response.OutputStream.Write(body, 0, body.Length);
                 context.Response.Close();
             }
         }
