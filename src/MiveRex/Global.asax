@@ -1,0 +1,1 @@
+<%@ Application Inherits="MiveRex.MvcApplication" Language="C#" %>
