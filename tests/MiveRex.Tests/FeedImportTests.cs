@@ -4,6 +4,7 @@ using System.Linq;
 using DataMongo;
 using DataMongo.Entities;
 using MiveRex.Controllers;
+using System.Web.Mvc;
 using MiveRex.Services;
 using Xunit;
 
@@ -73,19 +74,27 @@ namespace MiveRex.Tests
         }
 
         [Fact]
-        public void Imports_by_source_and_by_feed_url_read_only_their_own_feeds()
+        public void Import_actions_read_only_their_own_feeds_and_come_back_to_their_list()
         {
             feedUrls.InsertOrUpdate(new SourceDetail { SourceDetailId = 1, SourceId = 1, CategoryId = 9, FeedURL = Feed("/a", Item("A", "/A")) });
             feedUrls.InsertOrUpdate(new SourceDetail { SourceDetailId = 2, SourceId = 2, FeedURL = Feed("/b", Item("B", "/B")) });
             feedUrls.InsertOrUpdate(new SourceDetail { SourceDetailId = 3, SourceId = 1, FeedURL = Feed("/c", Item("C", "/C")) });
+            var controller = new SuperAdminController();
 
-            GetFeedsService.GetRssFeedBySource(1);
+            var result = (RedirectToRouteResult)controller.ExtractSource(1);
+            Assert.Equal(new object[] { "SourceDetail", 1 }, new[] { result.RouteValues["action"], result.RouteValues["sourceid"] });
             Assert.Equal(new[] { "A", "C" }, posts.GetAll<FeedPost>().Select(p => p.Title).OrderBy(t => t));
 
-            GetFeedsService.GetRssFeedBySourceUrl(2);
+            result = (RedirectToRouteResult)controller.ExtractSourceUrl(2);
+            Assert.Equal(new object[] { "SourceDetail", 2 }, new[] { result.RouteValues["action"], result.RouteValues["sourceid"] });
             var b = posts.GetAll<FeedPost>().Single(p => p.Title == "B");
             Assert.Equal(3, b.FeedPostId);
             Assert.Equal(2, b.SourceId);
+
+            feedUrls.InsertOrUpdate(new SourceDetail { SourceDetailId = 4, SourceId = 3, FeedURL = Feed("/d", Item("D", "/D")) });
+            result = (RedirectToRouteResult)controller.GenerateFeeds();
+            Assert.Equal("FeedPost", result.RouteValues["action"]);
+            Assert.Equal(new[] { "A", "B", "C", "D" }, posts.GetAll<FeedPost>().Select(p => p.Title).OrderBy(t => t));
         }
 
         [Fact]

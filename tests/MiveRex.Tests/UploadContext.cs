@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Web;
+
+namespace MiveRex.Tests
+{
+    /// <summary>
+    /// A request carrying uploaded files, for the actions that read Request.Files and
+    /// Server.MapPath; "~/" maps to the given folder.
+    /// </summary>
+    public class UploadContext : HttpContextBase
+    {
+        private readonly UploadRequest request = new UploadRequest();
+        private readonly FolderServer server;
+
+        public UploadContext(string root)
+        {
+            server = new FolderServer { Root = root };
+        }
+
+        public List<HttpPostedFileBase> Files { get { return request.Uploads.Files; } }
+        public override HttpRequestBase Request { get { return request; } }
+        public override HttpServerUtilityBase Server { get { return server; } }
+
+        private class UploadRequest : HttpRequestBase
+        {
+            public readonly UploadFiles Uploads = new UploadFiles();
+            public override HttpFileCollectionBase Files { get { return Uploads; } }
+        }
+
+        private class UploadFiles : HttpFileCollectionBase
+        {
+            public readonly List<HttpPostedFileBase> Files = new List<HttpPostedFileBase>();
+            public override int Count { get { return Files.Count; } }
+            public override HttpPostedFileBase this[int index] { get { return Files[index]; } }
+        }
+
+        private class FolderServer : HttpServerUtilityBase
+        {
+            public string Root;
+            public override string MapPath(string path) { return Path.Combine(Root, path.TrimStart('~', '/')); }
+        }
+    }
+
+    public class UploadedFile : HttpPostedFileBase
+    {
+        private readonly string fileName;
+        private readonly byte[] content;
+
+        public UploadedFile(string fileName, byte[] content)
+        {
+            this.fileName = fileName;
+            this.content = content;
+        }
+
+        public override string FileName { get { return fileName; } }
+        public override int ContentLength { get { return content.Length; } }
+        public override void SaveAs(string filename) { File.WriteAllBytes(filename, content); }
+    }
+}
