@@ -3,8 +3,8 @@ using System.IO;
 using System.Linq;
 using DataMongo;
 using DataMongo.Entities;
-using MiveRex.Controllers;
 using System.Web.Mvc;
+using MiveRex.Controllers;
 using MiveRex.Services;
 using Xunit;
 
@@ -19,7 +19,7 @@ namespace MiveRex.Tests
 
         public FeedImportTests()
         {
-            TestStore.Clear("FeedPost", "SourceDetail", "Category");
+            TestStore.Clear("FeedPost", "SourceDetail");
             web.Pages["/media/pic.jpg?height=2&width=3"] = Picture;
             web.Add("/with-picture", "<img src=\"" + web.Url + "/images/x.png\"><img src=\"" + web.Url + "/media/pic.jpg?height=2&width=3\" >");
         }
@@ -108,27 +108,6 @@ namespace MiveRex.Tests
             var stored = posts.GetAll<FeedPost>().OrderBy(p => p.FeedPostId).ToList();
             Assert.Equal("Has-picture.jpg", stored[0].ImageURL1);
             Assert.Null(stored[1].ImageURL1);
-        }
-
-        [Fact]
-        public void Category_add_edit_and_delete_number_on_and_keep_the_document()
-        {
-            var repo = new RepositoryBaseMongo("Category");
-            repo.InsertOrUpdate(new Category { CategoryId = 7, ShortDescription = "Old" });
-            var controller = new SuperAdminController();
-
-            controller.CategoryAdd(new Category { ShortDescription = "News", Tag = "news" });
-            var added = repo.GetAll<Category>().Single(c => c.CategoryId == 8);
-            Assert.True(added.IsActive);
-            Assert.Equal("news", added.Tag);
-
-            controller.CategoryEdit(new Category { CategoryId = 8, ShortDescription = "World", IsActive = true });
-            var edited = repo.GetAll<Category>().Single(c => c.CategoryId == 8);
-            Assert.Equal(added._id, edited._id);
-            Assert.Equal("World", edited.ShortDescription);
-
-            controller.CategoryDelete(8);
-            Assert.Equal(new[] { 7 }, repo.GetAll<Category>().Select(c => c.CategoryId));
         }
     }
 }

@@ -21,6 +21,26 @@ namespace MiveRex.Tests
         }
 
         [Fact]
+        public void Category_add_edit_and_delete_number_on_and_keep_the_document()
+        {
+            var repo = new RepositoryBaseMongo("Category");
+            repo.InsertOrUpdate(new Category { CategoryId = 7, ShortDescription = "Old" });
+
+            controller.CategoryAdd(new Category { ShortDescription = "News", Tag = "news" });
+            var added = repo.GetAll<Category>().Single(c => c.CategoryId == 8);
+            Assert.True(added.IsActive);
+            Assert.Equal("news", added.Tag);
+
+            controller.CategoryEdit(new Category { CategoryId = 8, ShortDescription = "World", IsActive = true });
+            var edited = repo.GetAll<Category>().Single(c => c.CategoryId == 8);
+            Assert.Equal(added._id, edited._id);
+            Assert.Equal("World", edited.ShortDescription);
+
+            controller.CategoryDelete(8);
+            Assert.Equal(new[] { 7 }, repo.GetAll<Category>().Select(c => c.CategoryId));
+        }
+
+        [Fact]
         public void Source_add_edit_and_delete()
         {
             var repo = new RepositoryBaseMongo("Source");
