@@ -20,29 +20,29 @@ namespace MiveRex
         {
 
             string html = string.Empty;
-            using (WebClient client = new WebClient())
-            {
-                html = client.DownloadString(stringUrl);
-            }
-
-            List<Uri> LinksList = new List<Uri>();
-
-            //Matching IMG Tag
-            string _tagRegex = @"<img[^>]*?src\s*=\s*[""']?([^'"" >]+?)[ '""][^>]*?>";
-
-            MatchCollection imgTags = Regex.Matches(html, _tagRegex, RegexOptions.IgnoreCase | RegexOptions.Singleline);
-
             try
             {
+                using (WebClient client = new WebClient())
+                {
+                    html = client.DownloadString(stringUrl);
+                }
+
+                List<Uri> LinksList = new List<Uri>();
+
+                //Matching IMG Tag
+                string _tagRegex = @"<img[^>]*?src\s*=\s*[""']?([^'"" >]+?)[ '""][^>]*?>";
+
+                MatchCollection imgTags = Regex.Matches(html, _tagRegex, RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
                 if (imgTags.Count > 0)
                 {
 
                     foreach (Match match in imgTags)
                     {
                         string imgUrl = match.Groups[1].Value;
-                        // A relative src makes this Uri constructor throw, which ends the whole
-                        // scan and returns null through the catch below.
-                        string lowerImgurl =  new Uri(imgUrl).ToString().ToLower();
+                        // A relative src is read against the page's own address.
+                        Uri imgUri = new Uri(new Uri(stringUrl), imgUrl);
+                        string lowerImgurl =  imgUri.ToString().ToLower();
                         // The URL must sit under one of these media-style folders before the file
                         // checks are applied.
                         if (lowerImgurl.Contains("/media/") || lowerImgurl.Contains("/assets/img/") || lowerImgurl.Contains("/assets/images/") || lowerImgurl.Contains("/assets/") || lowerImgurl.Contains("/images/article/") || lowerImgurl.Contains("/images/") || lowerImgurl.Contains("/files/"))
@@ -55,9 +55,9 @@ namespace MiveRex
                                 {
                                     // The lowercased URL itself must contain both "height" and
                                     // "width", so only sized image URLs qualify. The first such
-                                    // match is returned in lowercase.
+                                    // match is returned as written.
                                     if (!lowerImgurl.Contains(".gif") && (lowerImgurl.Contains("height") && lowerImgurl.Contains("width"))) { 
-                                    string imageUrl = lowerImgurl;
+                                    string imageUrl = imgUri.ToString();
                                     return imageUrl;
                                     }
                                 }
@@ -94,7 +94,7 @@ namespace MiveRex
             // Apostrophes become backticks because this link ends up inside a single-quoted
             // JavaScript string. The title is escaped here and the whole URL is escaped again
             // below as a query value.
-            var url = ConfigurationManager.AppSettings["ShareLinkUrl"].ToString() + "/Feed/" + feeds.FeedPostId + "/" + Uri.EscapeDataString(feeds.Title.Replace("'", "`"));
+            var url = ConfigurationManager.AppSettings["ShareLinkUrl"].ToString() + "/Feed/" + feeds.FeedPostId + "/" + Uri.EscapeDataString((feeds.Title ?? "").Replace("'", "`"));
 
             // The popup size passed to popup_share is 800 by 320.
             var ShareLink = "javascript:popup_share('http://www.facebook.com/sharer.php?u=" + Uri.EscapeDataString(url) + "&t=Share',800,320)";
@@ -117,7 +117,7 @@ namespace MiveRex
                 feeds = getFeedWisedetail[0];
             }
 
-            var url = ConfigurationManager.AppSettings["ShareLinkUrl"].ToString() + "/Feed/" + feeds.FeedPostId + "/" + Uri.EscapeDataString(feeds.Title.Replace("'", "`"));
+            var url = ConfigurationManager.AppSettings["ShareLinkUrl"].ToString() + "/Feed/" + feeds.FeedPostId + "/" + Uri.EscapeDataString((feeds.Title ?? "").Replace("'", "`"));
 
             // The share text is only the escaped post URL, with no separate title parameter.
             var ShareLink = "javascript:popup_share('http://twitter.com/home?status=" + Uri.EscapeDataString(url) + "',800,320)";
@@ -228,9 +228,11 @@ namespace MiveRex
         {
             try
             {
-                WebClient webClient = new WebClient();
-                // Any download or file-write exception is reported as false, not rethrown.
-                webClient.DownloadFile(imageUrl, saveurl);
+                using (WebClient webClient = new WebClient())
+                {
+                    // Any download or file-write exception is reported as false, not rethrown.
+                    webClient.DownloadFile(imageUrl, saveurl);
+                }
                 // Each successful download waits a further second before returning true.
                 Thread.Sleep(1000);
                 return true;

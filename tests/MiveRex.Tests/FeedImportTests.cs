@@ -46,8 +46,11 @@ namespace MiveRex.Tests
         public void GetRSSFeeds_imports_new_items_as_inactive_posts_with_their_page_picture()
         {
             posts.InsertOrUpdate(new FeedPost { FeedPostId = 5, Title = "Stored", SourceLink = "http://elsewhere/stored" });
+            string closed;
+            using (var gone = new LocalWebServer()) closed = gone.Url;
             feedUrls.InsertOrUpdate(new SourceDetail { SourceDetailId = 1, SourceId = 3, CategoryId = 4,
-                FeedURL = Feed("/feed", Item("First story.", "/with-picture"), Item("Stored", "/stored"), Item("Second", "/second")) });
+                FeedURL = Feed("/feed", Item("First story.", "/with-picture"), Item("Stored", "/stored"),
+                    Item("Unreachable", "/x").Replace(web.Url + "/x", closed + "/x"), Item("Second", "/second")) });
             feedUrls.InsertOrUpdate(new SourceDetail { SourceDetailId = 2, SourceId = 3, FeedURL = web.Url + "/not-a-feed" });
             string saved = AppDomain.CurrentDomain.BaseDirectory + "Content/FeedImages/First-story-.jpg";
             if (File.Exists(saved)) File.Delete(saved);
@@ -55,7 +58,7 @@ namespace MiveRex.Tests
             GetFeedsService.GetRSSFeeds();
 
             var stored = posts.GetAll<FeedPost>().OrderBy(p => p.FeedPostId).ToList();
-            Assert.Equal(new[] { 5, 6, 7 }, stored.Select(p => p.FeedPostId));
+            Assert.Equal(new[] { 5, 6, 7, 8 }, stored.Select(p => p.FeedPostId));
             var first = stored[1];
             Assert.Equal("First story.", first.Title);
             Assert.Equal("About First story.", first.FullDescription);
@@ -66,11 +69,12 @@ namespace MiveRex.Tests
             Assert.False(first.IsActive);
             Assert.Equal("First-story-.jpg", first.ImageURL1);
             Assert.Equal(Picture, File.ReadAllBytes(saved));
-            Assert.Equal("Second", stored[2].Title);
-            Assert.Null(stored[2].ImageURL1);
+            Assert.Equal("Unreachable", stored[2].Title);
+            Assert.Equal("Second", stored[3].Title);
+            Assert.Null(stored[3].ImageURL1);
 
             GetFeedsService.GetRSSFeeds();
-            Assert.Equal(3, posts.GetAll<FeedPost>().Count);
+            Assert.Equal(4, posts.GetAll<FeedPost>().Count);
         }
 
         [Fact]
@@ -98,7 +102,7 @@ namespace MiveRex.Tests
         }
 
         [Fact]
-        public void GetFeedImage_sets_the_picture_found_and_clears_a_missing_one()
+        public void GetFeedImage_sets_the_picture_found_and_keeps_the_old_one_when_none_is_found()
         {
             posts.InsertOrUpdate(new FeedPost { FeedPostId = 1, Title = "Has picture", SourceLink = web.Url + "/with-picture" });
             posts.InsertOrUpdate(new FeedPost { FeedPostId = 2, Title = "Lost", SourceLink = web.Url + "/lost", ImageURL1 = "old.jpg" });
@@ -106,8 +110,8 @@ namespace MiveRex.Tests
             GetFeedsImageService.GetFeedImage();
 
             var stored = posts.GetAll<FeedPost>().OrderBy(p => p.FeedPostId).ToList();
-            Assert.Equal("Has-picture.jpg", stored[0].ImageURL1);
-            Assert.Null(stored[1].ImageURL1);
+            Assert.Equal("1-Has-picture.jpg", stored[0].ImageURL1);
+            Assert.Equal("old.jpg", stored[1].ImageURL1);
         }
     }
 }

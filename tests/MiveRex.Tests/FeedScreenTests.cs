@@ -79,10 +79,11 @@ namespace MiveRex.Tests
         }
 
         [Fact]
-        public void Feed_post_add_saves_both_pictures_then_upcoming_toggles_and_edit_and_delete_work()
+        public void Feed_post_add_saves_only_pictures_under_new_names_then_upcoming_toggles_and_edit_and_delete_work()
         {
             var repo = new RepositoryBaseMongo("FeedPost");
             string root = Path.Combine(Path.GetTempPath(), "feedpost-test");
+            if (Directory.Exists(root)) Directory.Delete(root, true);
             Directory.CreateDirectory(Path.Combine(root, "Images", "FeedPost"));
             var context = new UploadContext(root);
             context.Files.Add(new UploadedFile("one.jpg", new byte[] { 1 }));
@@ -93,9 +94,18 @@ namespace MiveRex.Tests
             var added = repo.GetAll<FeedPost>().Single();
             Assert.Equal(1, added.FeedPostId);
             Assert.True(added.IsActive);
-            Assert.Equal("one.jpg", added.ImageURL1);
-            Assert.Equal("two.jpg", added.ImageURL2);
-            Assert.Equal(new byte[] { 2, 2 }, File.ReadAllBytes(Path.Combine(root, "Images", "FeedPost", "two.jpg")));
+            Assert.EndsWith(".jpg", added.ImageURL1);
+            Assert.Equal(new byte[] { 2, 2 }, File.ReadAllBytes(Path.Combine(root, "Images", "FeedPost", added.ImageURL2)));
+
+            context.Files[0] = new UploadedFile("one.jpg", new byte[] { 3 });
+            context.Files[1] = new UploadedFile("page.aspx", new byte[] { 4 });
+            controller.FeedPostAdd(new FeedPost { Title = "Same file name" });
+            var second = repo.GetAll<FeedPost>().Single(p => p.FeedPostId == 2);
+            Assert.Equal(new byte[] { 1 }, File.ReadAllBytes(Path.Combine(root, "Images", "FeedPost", added.ImageURL1)));
+            Assert.Equal(new byte[] { 3 }, File.ReadAllBytes(Path.Combine(root, "Images", "FeedPost", second.ImageURL1)));
+            Assert.Null(second.ImageURL2);
+            Assert.Empty(Directory.GetFiles(Path.Combine(root, "Images", "FeedPost"), "*.aspx"));
+            controller.FeedPostDelete(2);
 
             var partial = (PartialViewResult)controller.UpdateUpcoming(1);
             Assert.True(((IEnumerable<FeedPost>)partial.Model).Single().IsUpcoming);
@@ -119,6 +129,8 @@ namespace MiveRex.Tests
                 UtilityService.GetFacebookShareLink(9));
             Assert.Equal("javascript:popup_share('http://twitter.com/home?status=" + escaped + "',800,320)",
                 UtilityService.GettwitterShareLink(9));
+            new RepositoryBaseMongo("FeedPost").InsertOrUpdate(new FeedPost { FeedPostId = 10 });
+            Assert.EndsWith("%2FFeed%2F10%2F',800,320)", UtilityService.GettwitterShareLink(10));
         }
 
         [Fact]

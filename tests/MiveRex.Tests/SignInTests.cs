@@ -1,9 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Security.Principal;
 using System.Web;
 using System.Web.Mvc;
+using System.Web.Routing;
 using System.Web.Security;
+using DataMongo;
+using DataMongo.Entities;
 using MiveRex.Controllers;
 using Xunit;
 
@@ -12,9 +16,9 @@ namespace MiveRex.Tests
     public class SignInTests
     {
         /// <summary>
-        /// Runs the controller in an AppDomain set up as a hosted site's, whose forms authentication
-        /// reads the test folder's Web.config (a copy of App.config); the rest of the run keeps
-        /// reading App.config.
+        /// Runs the controller in an AppDomain set up as a hosted site's, which reads the test
+        /// folder's Web.config (a copy of App.config), so that forms authentication does not switch
+        /// the rest of the run away from App.config.
         /// </summary>
         public class Site : MarshalByRefObject
         {
@@ -48,7 +52,7 @@ namespace MiveRex.Tests
         private static Site Start()
         {
             string folder = AppDomain.CurrentDomain.BaseDirectory;
-            var domain = AppDomain.CreateDomain("site", null, new AppDomainSetup { ApplicationBase = folder });
+            var domain = AppDomain.CreateDomain("site", null, new AppDomainSetup { ApplicationBase = folder, ConfigurationFile = Path.Combine(folder, "Web.config") });
             domain.SetData(".appVPath", "/");
             domain.SetData(".appPath", folder + "/");
             return (Site)domain.CreateInstanceAndUnwrap(typeof(Site).Assembly.FullName, typeof(Site).FullName);
@@ -70,6 +74,22 @@ namespace MiveRex.Tests
         public void Index_sends_an_unsigned_visitor_to_the_sign_in_form()
         {
             Assert.Equal("LogOnSuperAdmin", Start().IndexRedirect());
+        }
+
+        [Fact]
+        public void An_unsigned_visitor_is_refused_before_a_delete()
+        {
+            TestStore.Clear("Category");
+            var repo = new RepositoryBaseMongo("Category");
+            repo.InsertOrUpdate(new Category { CategoryId = 1 });
+            var controller = new SuperAdminController();
+            var context = new UploadContext(Path.GetTempPath()) { User = new GenericPrincipal(new GenericIdentity(""), null) };
+            controller.ControllerContext = new ControllerContext(context, new RouteData(), controller);
+
+            new ControllerActionInvoker().InvokeAction(controller.ControllerContext, "CategoryDelete");
+
+            Assert.Equal(401, context.Response.StatusCode);
+            Assert.Single(repo.GetAll<Category>());
         }
     }
 }

@@ -1,16 +1,19 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Security.Principal;
 using System.Web;
 
 namespace MiveRex.Tests
 {
     /// <summary>
     /// A request carrying uploaded files, for the actions that read Request.Files and
-    /// Server.MapPath; "~/" maps to the given folder.
+    /// Server.MapPath; "~/" maps to the given folder. The response keeps only its status code.
     /// </summary>
     public class UploadContext : HttpContextBase
     {
         private readonly UploadRequest request = new UploadRequest();
+        private readonly StatusResponse response = new StatusResponse();
         private readonly FolderServer server;
 
         public UploadContext(string root)
@@ -21,6 +24,14 @@ namespace MiveRex.Tests
         public List<HttpPostedFileBase> Files { get { return request.Uploads.Files; } }
         public override HttpRequestBase Request { get { return request; } }
         public override HttpServerUtilityBase Server { get { return server; } }
+        public override HttpResponseBase Response { get { return response; } }
+        public override IPrincipal User { get; set; }
+        public override IDictionary Items { get; } = new Hashtable();
+
+        private class StatusResponse : HttpResponseBase
+        {
+            public override int StatusCode { get; set; }
+        }
 
         private class UploadRequest : HttpRequestBase
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
@@ -11,8 +12,14 @@ using MiveRex.Services;
 
 namespace MiveRex.Controllers
 {
+    [Authorize]
     public class SuperAdminController : Controller
     {
+        private static readonly string SuperAdminUserName = ConfigurationManager.AppSettings["SuperAdminUserName"];
+        private static readonly string SuperAdminPassword = ConfigurationManager.AppSettings["SuperAdminPassword"];
+        // Uploaded pictures are kept only for these types, under new names.
+        private static readonly string[] ImageTypes = { ".jpg", ".jpeg", ".png", ".gif" };
+
         //
         // GET: /SuperAdmin/
         public ActionResult Index()
@@ -25,15 +32,17 @@ namespace MiveRex.Controllers
 
         #region "Login/ Logoff"
 
+        [AllowAnonymous]
         public ActionResult LogOnSuperAdmin()
         {
             return View();
         }
 
         [HttpPost]
+        [AllowAnonymous]
         public ActionResult LogOnSuperAdmin(string Username, string Password)
         {
-            if (Username != "" && Password != "" && Username == "admin" && Password == "CHANGE_ME_ADMIN_PASSWORD")
+            if (!string.IsNullOrEmpty(Username) && !string.IsNullOrEmpty(Password) && Username == SuperAdminUserName && Password == SuperAdminPassword)
             {
                 WebSecurity.Login(Username, Password, persistCookie: true);
                 return RedirectToAction("Index");
@@ -91,7 +100,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(category);
                 return RedirectToAction("Category");
             }
-            return null;
+            return CategoryAdd();
         }
 
         public ActionResult CategoryEdit(int id)
@@ -170,7 +179,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(source);
                 return RedirectToAction("Source");
             }
-            return null;
+            return SourceAdd();
         }
 
         public ActionResult SourceEdit(int id)
@@ -260,7 +269,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(sourceDetail);
                 return RedirectToAction("SourceDetail", new {@sourceId = sourceDetail.SourceId});
             }
-            return null;
+            return SourceDetailAdd(sourceDetail.SourceId);
         }
 
         public ActionResult SourceDetailEdit(int id)
@@ -348,15 +357,15 @@ namespace MiveRex.Controllers
             
             RepositoryBaseMongo _Mongo = new RepositoryBaseMongo("FeedPost");
 
-            if (file != null && file.ContentLength > 0)
+            if (file != null && file.ContentLength > 0 && ImageTypes.Contains(System.IO.Path.GetExtension(file.FileName).ToLower()))
             {
-                 model.ImageURL1 = System.IO.Path.GetFileName(file.FileName);
+                 model.ImageURL1 = Guid.NewGuid() + System.IO.Path.GetExtension(file.FileName).ToLower();
                  string path1 = System.IO.Path.Combine(Server.MapPath("~/Images/FeedPost/"), model.ImageURL1);
                  file.SaveAs(path1);
             }
-            if (file1 != null && file1.ContentLength > 0)
+            if (file1 != null && file1.ContentLength > 0 && ImageTypes.Contains(System.IO.Path.GetExtension(file1.FileName).ToLower()))
             {
-                model.ImageURL2 = System.IO.Path.GetFileName(file1.FileName);
+                model.ImageURL2 = Guid.NewGuid() + System.IO.Path.GetExtension(file1.FileName).ToLower();
                 string path2 = System.IO.Path.Combine(Server.MapPath("~/Images/FeedPost/"), model.ImageURL2);
                 file1.SaveAs(path2);
             }
@@ -500,7 +509,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(Industries);
                 return RedirectToAction("Industries");
             }
-            return null;
+            return IndustriesAdd();
         }
 
         public ActionResult IndustriesEdit(int id)
@@ -585,7 +594,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(country);
                 return RedirectToAction("Country");
             }
-            return null;
+            return Countryadd();
         }
 
         public ActionResult CountryEdit(int id)
@@ -669,7 +678,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(state);
                 return RedirectToAction("State");
             }
-            return null;
+            return StateAdd();
         }
 
         public ActionResult StateEdit(int id)
@@ -952,7 +961,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(tag);
                 return RedirectToAction("Tags");
             }
-            return null;
+            return AddTags();
         }
 
         public ActionResult EditTags(int id)
@@ -1028,7 +1037,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(model);
                 return RedirectToAction("ProductServiceCategory");
             }
-            return null;
+            return ProductServiceCategoryAdd();
         }
 
         public ActionResult ProductServiceCategoryEdit(int id)
@@ -1105,7 +1114,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(eth);
                 return RedirectToAction("Ethnicity");
             }
-            return null;
+            return EthnicityAdd();
         }
 
         public ActionResult EthnicityEdit(int id)
@@ -1182,7 +1191,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(body);
                 return RedirectToAction("BodyType");
             }
-            return null;
+            return BodyTypeAdd();
         }
 
         public ActionResult BodyTypeEdit(int id)
@@ -1259,7 +1268,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(eye);
                 return RedirectToAction("EyeColor");
             }
-            return null;
+            return EyeColorAdd();
         }
 
         public ActionResult EyeColorEdit(int id)
@@ -1336,7 +1345,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(per);
                 return RedirectToAction("Religion");
             }
-            return null;
+            return ReligionAdd();
         }
 
         public ActionResult ReligionEdit(int id)
@@ -1413,7 +1422,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(smk);
                 return RedirectToAction("SmokingHabits");
             }
-            return null;
+            return View("SmokingHabitsAdd", smk);
         }
 
         public ActionResult SmokingHabitsEdit(int id)
@@ -1490,7 +1499,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(clw);
                 return RedirectToAction("CurrentlyLivingWith");
             }
-            return null;
+            return CurrentlyLivingWithAdd();
         }
 
         public ActionResult CurrentlyLivingWithEdit(int id)
@@ -1567,7 +1576,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(drnk);
                 return RedirectToAction("DrinkingHabits");
             }
-            return null;
+            return DrinkingHabitsAdd();
         }
 
         public ActionResult DrinkingHabitsEdit(int id)
@@ -1799,7 +1808,7 @@ namespace MiveRex.Controllers
                 _Mongo.InsertOrUpdate(per);
                 return RedirectToAction("Personality");
             }
-            return null;
+            return PersonalityAdd();
         }
 
         public ActionResult PersonalityEdit(int id)

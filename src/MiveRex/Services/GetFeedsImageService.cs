@@ -41,30 +41,25 @@ namespace MiveRex.Services
                         Directory.CreateDirectory(path);
                     }
 
-                    // The file name comes from the title alone, so two items whose cleaned titles
-                    // match write to the same file, and the later download replaces the earlier
-                    // one.
+                    // The file name is the running number and the cleaned title, so items whose
+                    // cleaned titles match keep their own files.
                     string newPath = AppDomain.CurrentDomain.BaseDirectory +
-                                     "Content\\FeedImages\\" +
+                                     "Content\\FeedImages\\" + item.FeedPostId + "-" +
                                      UtilityService.RemoveSpecialCharacters(item.Title) + ".jpg";
                     var imgDown = UtilityService.DownloadImageFromUrl(url, newPath);
 
                     if (imgDown == true)
                     {
-                        item.ImageURL1 = UtilityService.RemoveSpecialCharacters(item.Title) + ".jpg";
+                        item.ImageURL1 = item.FeedPostId + "-" + UtilityService.RemoveSpecialCharacters(item.Title) + ".jpg";
                     }
                     else
                     {
-                        // A failed download clears any earlier image name, so a stored item can
-                        // lose its picture on a rerun.
+                        // A failed download removes the file, so the image name is cleared.
                         item.ImageURL1 = null;
                     }
                 }
-                else
-                {
-                    item.ImageURL1 = null;
-                }
-                // Every item is written back, including those without a picture.
+                // Every item is written back; one whose page gives no picture keeps the image it
+                // had.
                 repositoryFeedPost.InsertOrUpdate<FeedPost>(item);
             }
         }
