@@ -36,12 +36,13 @@ namespace MiveRex
 
                 if (imgTags.Count > 0)
                 {
+                    Uri pageUri = new Uri(stringUrl);
 
                     foreach (Match match in imgTags)
                     {
                         string imgUrl = match.Groups[1].Value;
                         // A relative src is read against the page's own address.
-                        Uri imgUri = new Uri(new Uri(stringUrl), imgUrl);
+                        Uri imgUri = new Uri(pageUri, imgUrl);
                         string lowerImgurl =  imgUri.ToString().ToLower();
                         // The URL must sit under one of these media-style folders before the file
                         // checks are applied.
