@@ -41,7 +41,7 @@ namespace MiveRex
                         .Select(e => (string)e.Attribute("url")).FirstOrDefault(u => u != null)
                 }).ToList();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }

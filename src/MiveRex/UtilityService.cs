@@ -27,12 +27,10 @@ namespace MiveRex
                     html = client.DownloadString(stringUrl);
                 }
 
-                List<Uri> LinksList = new List<Uri>();
-
                 //Matching IMG Tag
-                string _tagRegex = @"<img[^>]*?src\s*=\s*[""']?([^'"" >]+?)[ '""][^>]*?>";
+                string tagRegex = @"<img[^>]*?src\s*=\s*[""']?([^'"" >]+?)[ '""][^>]*?>";
 
-                MatchCollection imgTags = Regex.Matches(html, _tagRegex, RegexOptions.IgnoreCase | RegexOptions.Singleline);
+                MatchCollection imgTags = Regex.Matches(html, tagRegex, RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
                 if (imgTags.Count > 0)
                 {
@@ -70,7 +68,7 @@ namespace MiveRex
 
                 return null;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }
@@ -81,21 +79,21 @@ namespace MiveRex
         {
 
             RepositoryBaseMongo repo = new RepositoryBaseMongo("FeedPost");
-            List<FeedPost> getFeedWisedetail = repo.GetAll<FeedPost>().Where(f => f.FeedPostId == feedpostId).ToList();
+            List<FeedPost> posts = repo.GetAll<FeedPost>().Where(f => f.FeedPostId == feedpostId).ToList();
 
 
             // When no post has this id, the link is built from a default-constructed FeedPost.
-            FeedPost feeds = new FeedPost();
+            FeedPost post = new FeedPost();
 
-            if (getFeedWisedetail.Count > 0)
+            if (posts.Count > 0)
             {
-                feeds = getFeedWisedetail[0];
+                post = posts[0];
             }
 
             // Apostrophes become backticks because this link ends up inside a single-quoted
             // JavaScript string. The title is escaped here and the whole URL is escaped again
             // below as a query value.
-            var url = ConfigurationManager.AppSettings["ShareLinkUrl"].ToString() + "/Feed/" + feeds.FeedPostId + "/" + Uri.EscapeDataString((feeds.Title ?? "").Replace("'", "`"));
+            var url = ConfigurationManager.AppSettings["ShareLinkUrl"] + "/Feed/" + post.FeedPostId + "/" + Uri.EscapeDataString((post.Title ?? "").Replace("'", "`"));
 
             // The popup size passed to popup_share is 800 by 320.
             var ShareLink = "javascript:popup_share('http://www.facebook.com/sharer.php?u=" + Uri.EscapeDataString(url) + "&t=Share',800,320)";
@@ -104,21 +102,21 @@ namespace MiveRex
         }
 
 
-        public static string GettwitterShareLink(int feedpostId)
+        public static string GetTwitterShareLink(int feedpostId)
         {
 
             RepositoryBaseMongo repo = new RepositoryBaseMongo("FeedPost");
-            List<FeedPost> getFeedWisedetail = repo.GetAll<FeedPost>().Where(f => f.FeedPostId == feedpostId).ToList();
+            List<FeedPost> posts = repo.GetAll<FeedPost>().Where(f => f.FeedPostId == feedpostId).ToList();
 
 
-            FeedPost feeds = new FeedPost();
+            FeedPost post = new FeedPost();
 
-            if (getFeedWisedetail.Count > 0)
+            if (posts.Count > 0)
             {
-                feeds = getFeedWisedetail[0];
+                post = posts[0];
             }
 
-            var url = ConfigurationManager.AppSettings["ShareLinkUrl"].ToString() + "/Feed/" + feeds.FeedPostId + "/" + Uri.EscapeDataString((feeds.Title ?? "").Replace("'", "`"));
+            var url = ConfigurationManager.AppSettings["ShareLinkUrl"] + "/Feed/" + post.FeedPostId + "/" + Uri.EscapeDataString((post.Title ?? "").Replace("'", "`"));
 
             // The share text is only the escaped post URL, with no separate title parameter.
             var ShareLink = "javascript:popup_share('http://twitter.com/home?status=" + Uri.EscapeDataString(url) + "',800,320)";
@@ -130,32 +128,32 @@ namespace MiveRex
         public static string GetSourceNameById(int id)
         {
             RepositoryBaseMongo repo = new RepositoryBaseMongo("Source");
-            List<Source> getFeedWisedetail = repo.GetAll<Source>().Where(f => f.SourceId == id).ToList();
+            List<Source> sources = repo.GetAll<Source>().Where(f => f.SourceId == id).ToList();
 
 
             // With no match, the ShortDescription of a new Source is returned.
-            Source feeds = new Source();
+            Source source = new Source();
 
-            if (getFeedWisedetail.Count > 0)
+            if (sources.Count > 0)
             {
-                feeds = getFeedWisedetail[0];
+                source = sources[0];
             }
 
-            return feeds.ShortDescription;
+            return source.ShortDescription;
         }
 
         public static string GetCategoryNameById(int id)
         {
             RepositoryBaseMongo repo = new RepositoryBaseMongo("Category");
-            List<Category> getFeedWisedetail = repo.GetAll<Category>().Where(f => f.CategoryId == id).ToList();
+            List<Category> categories = repo.GetAll<Category>().Where(f => f.CategoryId == id).ToList();
 
 
             // With no match, the ShortDescription of a new Category is returned.
             Category category = new Category();
 
-            if (getFeedWisedetail.Count > 0)
+            if (categories.Count > 0)
             {
-                category = getFeedWisedetail[0];
+                category = categories[0];
             }
 
             return category.ShortDescription;
@@ -192,14 +190,14 @@ namespace MiveRex
 
             RepositoryBaseMongo repo = new RepositoryBaseMongo("FeedPost");
             // Counts every FeedPost whose SourceId matches the given id.
-            List<FeedPost> getFeedWisedetail = repo.GetAll<FeedPost>().Where(f => f.SourceId == sourceId).ToList();
+            List<FeedPost> posts = repo.GetAll<FeedPost>().Where(f => f.SourceId == sourceId).ToList();
 
-            return getFeedWisedetail.Count();
+            return posts.Count();
 
 
         }
 
-        public static int GeTagFeedsCount(int categoryId)
+        public static int GetTagFeedsCount(int categoryId)
         {
             RepositoryBaseMongo repo = new RepositoryBaseMongo("FeedPost");
             // Counts every FeedPost whose CategoryId matches the given id.
@@ -211,15 +209,15 @@ namespace MiveRex
         public static string GetTagbyCategory(int categoryId)
         {
             RepositoryBaseMongo repo = new RepositoryBaseMongo("Category");
-            List<Category> getFeedWisedetail = repo.GetAll<Category>().Where(f => f.CategoryId == categoryId).ToList();
+            List<Category> categories = repo.GetAll<Category>().Where(f => f.CategoryId == categoryId).ToList();
 
 
             // With no match, the Tag of a new Category is returned.
             Category category = new Category();
 
-            if (getFeedWisedetail.Count > 0)
+            if (categories.Count > 0)
             {
-                category = getFeedWisedetail[0];
+                category = categories[0];
             }
             return category.Tag;
         }
@@ -238,7 +236,7 @@ namespace MiveRex
                 Thread.Sleep(1000);
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }

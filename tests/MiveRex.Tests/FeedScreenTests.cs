@@ -128,9 +128,9 @@ namespace MiveRex.Tests
             Assert.Equal("javascript:popup_share('http://www.facebook.com/sharer.php?u=" + escaped + "&t=Share',800,320)",
                 UtilityService.GetFacebookShareLink(9));
             Assert.Equal("javascript:popup_share('http://twitter.com/home?status=" + escaped + "',800,320)",
-                UtilityService.GettwitterShareLink(9));
+                UtilityService.GetTwitterShareLink(9));
             new RepositoryBaseMongo("FeedPost").InsertOrUpdate(new FeedPost { FeedPostId = 10 });
-            Assert.EndsWith("%2FFeed%2F10%2F',800,320)", UtilityService.GettwitterShareLink(10));
+            Assert.EndsWith("%2FFeed%2F10%2F',800,320)", UtilityService.GetTwitterShareLink(10));
         }
 
         [Fact]
@@ -147,8 +147,8 @@ namespace MiveRex.Tests
             Assert.Equal("World", UtilityService.GetCategoryNameById(3));
             Assert.Null(UtilityService.GetCategoryNameById(99));
             Assert.Equal(2, UtilityService.GetSourceFeedCount(2));
-            Assert.Equal(1, UtilityService.GeTagFeedsCount(3));
-            Assert.Equal(0, UtilityService.GeTagFeedsCount(99));
+            Assert.Equal(1, UtilityService.GetTagFeedsCount(3));
+            Assert.Equal(0, UtilityService.GetTagFeedsCount(99));
         }
     }
 }
