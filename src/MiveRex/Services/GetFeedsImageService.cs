@@ -48,7 +48,7 @@ namespace MiveRex.Services
                                      UtilityService.RemoveSpecialCharacters(item.Title) + ".jpg";
                     var imgDown = UtilityService.DownloadImageFromUrl(url, newPath);
 
-                    if (imgDown == true)
+                    if (imgDown)
                     {
                         item.ImageURL1 = item.FeedPostId + "-" + UtilityService.RemoveSpecialCharacters(item.Title) + ".jpg";
                     }

@@ -52,8 +52,6 @@ namespace MiveRex.Services
                     {
 
 
-                        var repositoryfeedPost = new RepositoryBaseMongo("FeedPost");
-
                         var feedPostSave = new FeedPost();
                         feedPostSave.Title = data.Title;
                         feedPostSave.ShortDescription = data.Description;
@@ -89,7 +87,7 @@ namespace MiveRex.Services
                                              UtilityService.RemoveSpecialCharacters(feedPostSave.Title)+".jpg";
                             var imgDown = UtilityService.DownloadImageFromUrl(url, newPath);
 
-                            if (imgDown == true)
+                            if (imgDown)
                             {
                                 feedPostSave.ImageURL1 = UtilityService.RemoveSpecialCharacters(feedPostSave.Title) + ".jpg";
                             }
@@ -109,7 +107,7 @@ namespace MiveRex.Services
                         // whole collection is read for each new item. Two runs at once can hand
                         // out the same number.
                         int lastFeedPostId = 0;
-                        var postList = repositoryfeedPost.GetAll<FeedPost>().ToList();
+                        var postList = repositoryFeedPost.GetAll<FeedPost>().ToList();
                         if (postList.Any())
                         {
                             lastFeedPostId = postList.Max(x => x.FeedPostId);
@@ -118,7 +116,7 @@ namespace MiveRex.Services
                         feedPostSave.FeedPostId = lastFeedPostId;
                         // Saving here, before the next item, lets the next item's number count
                         // this one.
-                        repositoryfeedPost.InsertOrUpdate<FeedPost>(feedPostSave);
+                        repositoryFeedPost.InsertOrUpdate<FeedPost>(feedPostSave);
                     }
 
 
@@ -135,11 +133,11 @@ namespace MiveRex.Services
             var repositoryFeedSource = new RepositoryBaseMongo("SourceDetail");
             var feedSourceList = repositoryFeedSource.GetAll<SourceDetail>();
             // SingleOrDefault throws if more than one source has this id.
-            var SingleOrDefaultfeedsource = feedSourceList.Where(f => f.SourceDetailId == id).SingleOrDefault();
+            var feedSource = feedSourceList.Where(f => f.SourceDetailId == id).SingleOrDefault();
 
             var repositoryFeedPost = new RepositoryBaseMongo("FeedPost");
 
-            if (SingleOrDefaultfeedsource != null)
+            if (feedSource != null)
             {
 
 
@@ -147,21 +145,19 @@ namespace MiveRex.Services
                 var sourceLinkList = repositoryFeedPost.GetAll<FeedPost>().Select(x => x.SourceLink).ToList();
                 var titleList = repositoryFeedPost.GetAll<FeedPost>().Select(x => x.Title).ToList();
 
-                var resultFeedList = RssReader.GetRssFeed(SingleOrDefaultfeedsource.FeedURL);
+                var resultFeedList = RssReader.GetRssFeed(feedSource.FeedURL);
                 if (resultFeedList != null)
                 {
 
                     foreach (var data in resultFeedList.Where(x => !sourceLinkList.Contains(x.Link) && !titleList.Contains(x.Title)))
                     {
 
-                        var repositoryfeedPost = new RepositoryBaseMongo("FeedPost");
-
                         var feedPostSave = new FeedPost();
                         feedPostSave.Title = data.Title;
                         feedPostSave.ShortDescription = data.Description;
                         feedPostSave.FullDescription = data.Description;
-                        feedPostSave.SourceId = SingleOrDefaultfeedsource.SourceId;
-                        feedPostSave.CategoryId = SingleOrDefaultfeedsource.CategoryId;
+                        feedPostSave.SourceId = feedSource.SourceId;
+                        feedPostSave.CategoryId = feedSource.CategoryId;
                         feedPostSave.PublishDate = data.PublishDate;
                         feedPostSave.SourceLink = data.Link;
                         feedPostSave.ImageURL1 = data.ImageUrl;
@@ -183,7 +179,7 @@ namespace MiveRex.Services
                                              UtilityService.RemoveSpecialCharacters(feedPostSave.Title)+".jpg";
                             var imgDown = UtilityService.DownloadImageFromUrl(url, newPath);
 
-                            if (imgDown == true)
+                            if (imgDown)
                             {
                                 feedPostSave.ImageURL1 = UtilityService.RemoveSpecialCharacters(feedPostSave.Title) + ".jpg";
                             }
@@ -199,14 +195,14 @@ namespace MiveRex.Services
                         // Next running number is the stored maximum plus one, or 1 when nothing is
                         // stored.
                         int lastFeedPostId = 0;
-                        var postList = repositoryfeedPost.GetAll<FeedPost>().ToList();
+                        var postList = repositoryFeedPost.GetAll<FeedPost>().ToList();
                         if (postList.Any())
                         {
                             lastFeedPostId = postList.Max(x => x.FeedPostId);
                         }
                         lastFeedPostId = lastFeedPostId + 1;
                         feedPostSave.FeedPostId = lastFeedPostId;
-                        repositoryfeedPost.InsertOrUpdate<FeedPost>(feedPostSave);
+                        repositoryFeedPost.InsertOrUpdate<FeedPost>(feedPostSave);
                     }
                 }
             }
@@ -237,8 +233,6 @@ namespace MiveRex.Services
                     foreach (var data in resultFeedList.Where(x => !sourceLinkList.Contains(x.Link) && !titleList.Contains(x.Title)))
                     {
 
-                        var repositoryfeedPost = new RepositoryBaseMongo("FeedPost");
-
                         var feedPostSave = new FeedPost();
                         feedPostSave.Title = data.Title;
                         feedPostSave.ShortDescription = data.Description;
@@ -266,7 +260,7 @@ namespace MiveRex.Services
                                              UtilityService.RemoveSpecialCharacters(feedPostSave.Title) + ".jpg";
                             var imgDown = UtilityService.DownloadImageFromUrl(url, newPath);
 
-                            if (imgDown == true)
+                            if (imgDown)
                             {
                                 feedPostSave.ImageURL1 = UtilityService.RemoveSpecialCharacters(feedPostSave.Title) + ".jpg";
                             }
@@ -282,7 +276,7 @@ namespace MiveRex.Services
 
                         // The same max-plus-one numbering as in GetRSSFeeds.
                         int lastFeedPostId = 0;
-                        var postList = repositoryfeedPost.GetAll<FeedPost>().ToList();
+                        var postList = repositoryFeedPost.GetAll<FeedPost>().ToList();
 
                         if (postList.Any())
                         {
@@ -291,7 +285,7 @@ namespace MiveRex.Services
                         lastFeedPostId = lastFeedPostId + 1;
                         feedPostSave.FeedPostId = lastFeedPostId;
 
-                        repositoryfeedPost.InsertOrUpdate<FeedPost>(feedPostSave);
+                        repositoryFeedPost.InsertOrUpdate<FeedPost>(feedPostSave);
                     }
                 }
 
