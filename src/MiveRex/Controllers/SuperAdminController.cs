@@ -156,7 +156,6 @@ namespace MiveRex.Controllers
 
         public ActionResult SourceAdd()
         {
-            RepositoryBaseMongo _Mongo = new RepositoryBaseMongo("Source");
             Source s = new Source();
             return View(s);
         }
@@ -242,8 +241,8 @@ namespace MiveRex.Controllers
             sourceDetail.CategoryList = new SelectList(mCategories, "CategoryId", "ShortDescription").ToList();
             sourceDetail.CategoryList.Insert(0, (new SelectListItem { Text = "None", Value = "0" }));
 
-            RepositoryBaseMongo mongoFeedPost = new RepositoryBaseMongo("Source");
-            var mSource = (from f in mongoFeedPost.GetAll<Source>() select f);
+            RepositoryBaseMongo sourceModel = new RepositoryBaseMongo("Source");
+            var mSource = (from f in sourceModel.GetAll<Source>() select f);
             List<Source> sources = mSource.Where(f => f.SourceId == sourceId).ToList();
             sourceDetail.SourceList = new List<SelectListItem>();
             sourceDetail.SourceList = new SelectList(sources, "SourceId", "ShortDescription").ToList();
@@ -287,8 +286,8 @@ namespace MiveRex.Controllers
             sourcedetail.CategoryList = new SelectList(mCategories, "CategoryId", "ShortDescription").ToList();
             sourcedetail.CategoryList.Insert(0, (new SelectListItem { Text = "None", Value = "0" }));
 
-            RepositoryBaseMongo mongoFeedPost = new RepositoryBaseMongo("Source");
-            var mSource = (from f in mongoFeedPost.GetAll<Source>() select f); 
+            RepositoryBaseMongo sourceModel = new RepositoryBaseMongo("Source");
+            var mSource = (from f in sourceModel.GetAll<Source>() select f); 
             List<Source> s = mSource.Where(f => f.SourceId == sourcedetail.SourceId).ToList();
             sourcedetail.SourceList = new List<SelectListItem>();
             sourcedetail.SourceList = new SelectList(s, "SourceId", "ShortDescription").ToList();
@@ -341,9 +340,9 @@ namespace MiveRex.Controllers
             fp.CategoryList = new SelectList(mCategories, "CategoryId", "ShortDescription").ToList();
             fp.CategoryList.Insert(0, (new SelectListItem { Text = "None", Value = "0" }));
 
-            RepositoryBaseMongo mongoFeedPost = new RepositoryBaseMongo("Source");
+            RepositoryBaseMongo sourceModel = new RepositoryBaseMongo("Source");
             fp.SourceList = new List<SelectListItem>();
-            var mSource = (from f in mongoFeedPost.GetAll<Source>() select f);
+            var mSource = (from f in sourceModel.GetAll<Source>() select f);
             fp.SourceList = new SelectList(mSource, "SourceId", "ShortDescription").ToList();
             fp.SourceList.Insert(0, (new SelectListItem { Text = "None", Value = "0" }));
             return View(fp);
@@ -397,8 +396,8 @@ namespace MiveRex.Controllers
             newfp.CategoryList = new SelectList(mCategories, "CategoryId", "ShortDescription").ToList();
             newfp.CategoryList.Insert(0, (new SelectListItem { Text = "None", Value = "0" }));
 
-            RepositoryBaseMongo mongoFeedPost = new RepositoryBaseMongo("Source");
-            var mSource = (from f in mongoFeedPost.GetAll<Source>() select f);
+            RepositoryBaseMongo sourceModel = new RepositoryBaseMongo("Source");
+            var mSource = (from f in sourceModel.GetAll<Source>() select f);
             newfp.SourceList = new List<SelectListItem>();
             newfp.SourceList = new SelectList(mSource, "SourceId", "ShortDescription").ToList();
             return View(newfp);
@@ -429,7 +428,7 @@ namespace MiveRex.Controllers
             {
                 fp = FPost[0];
             }
-            _Mongo.Delete<SourceDetail>(fp._id);
+            _Mongo.Delete<FeedPost>(fp._id);
             return RedirectToAction("FeedPost");
         }
 
@@ -484,10 +483,8 @@ namespace MiveRex.Controllers
 
         public ActionResult IndustriesAdd()
         {
-            RepositoryBaseMongo _Mongo = new RepositoryBaseMongo("Industries");
             Industries c = new Industries();
             c.IndustriesList = new List<SelectListItem>();
-            var IndList = _Mongo.GetAll<Industries>();
             return View(c);
         }
 
@@ -690,8 +687,8 @@ namespace MiveRex.Controllers
             {
                 s = state[0];
             }
-            RepositoryBaseMongo _Mongo1 = new RepositoryBaseMongo("Country");
-            var CatList = _Mongo1.GetAll<Country>();
+            RepositoryBaseMongo countryModel = new RepositoryBaseMongo("Country");
+            var CatList = countryModel.GetAll<Country>();
             s.StateList = new SelectList(CatList, "CountryId", "Title").ToList();
             s.StateList.Insert(0, (new SelectListItem { Text = "None", Value = "0" }));
             return View(s);
@@ -884,8 +881,8 @@ namespace MiveRex.Controllers
         public ActionResult Users()
         {
             RepositoryBaseMongo _Mongo = new RepositoryBaseMongo("Users");
-            var noy = _Mongo.GetAll<Users>();
-            return View(noy);
+            var users = _Mongo.GetAll<Users>();
+            return View(users);
         }
 
         public ActionResult UserEdit(int id)
@@ -939,7 +936,6 @@ namespace MiveRex.Controllers
 
         public ActionResult AddTags()
         {
-            RepositoryBaseMongo _Mongo = new RepositoryBaseMongo("Tags");
             Tags t = new Tags();
             return View(t);
         }
@@ -1092,7 +1088,6 @@ namespace MiveRex.Controllers
 
         public ActionResult EthnicityAdd()
         {
-            RepositoryBaseMongo _Mongo = new RepositoryBaseMongo("Ethnicity");
             Ethnicity eth = new Ethnicity();
             return View(eth);
         }
@@ -1169,7 +1164,6 @@ namespace MiveRex.Controllers
 
         public ActionResult BodyTypeAdd()
         {
-            RepositoryBaseMongo _Mongo = new RepositoryBaseMongo("BodyType");
             BodyType eth = new BodyType();
             return View(eth);
         }
@@ -1246,7 +1240,6 @@ namespace MiveRex.Controllers
 
         public ActionResult EyeColorAdd()
         {
-            RepositoryBaseMongo _Mongo = new RepositoryBaseMongo("EyeColor");
             EyeColor eth = new EyeColor();
             return View(eth);
         }
@@ -1323,7 +1316,6 @@ namespace MiveRex.Controllers
 
         public ActionResult ReligionAdd()
         {
-            RepositoryBaseMongo _Mongo = new RepositoryBaseMongo("Religion");
             Religion eth = new Religion();
             return View(eth);
         }
@@ -1400,7 +1392,6 @@ namespace MiveRex.Controllers
 
         public ActionResult SmokingHabitsAdd()
         {
-            RepositoryBaseMongo _Mongo = new RepositoryBaseMongo("SmokingHabits");
             SmokingHabits eth = new SmokingHabits();
             return View(eth);
         }
@@ -1477,7 +1468,6 @@ namespace MiveRex.Controllers
 
         public ActionResult CurrentlyLivingWithAdd()
         {
-            RepositoryBaseMongo _Mongo = new RepositoryBaseMongo("CurrentlyLivingWith");
             CurrentlyLivingWith eth = new CurrentlyLivingWith();
             return View(eth);
         }
@@ -1554,7 +1544,6 @@ namespace MiveRex.Controllers
 
         public ActionResult DrinkingHabitsAdd()
         {
-            RepositoryBaseMongo _Mongo = new RepositoryBaseMongo("DrinkingHabits");
             DrinkingHabits eth = new DrinkingHabits();
             return View(eth);
         }
@@ -1740,8 +1729,8 @@ namespace MiveRex.Controllers
             {
                 c = Cat[0];
             }
-            RepositoryBaseMongo _Mongo1 = new RepositoryBaseMongo("Category");
-            var CatList = _Mongo1.GetAll<Category>();
+            RepositoryBaseMongo categoryModel = new RepositoryBaseMongo("Category");
+            var CatList = categoryModel.GetAll<Category>();
             c.JobFunctionList = new SelectList(CatList, "CategoryId", "ShortDescription").ToList();
             c.JobFunctionList.Insert(0, (new SelectListItem { Text = "None", Value = "0" }));
             return View(c);
@@ -1786,7 +1775,6 @@ namespace MiveRex.Controllers
 
         public ActionResult PersonalityAdd()
         {
-            RepositoryBaseMongo _Mongo = new RepositoryBaseMongo("Personality");
             Personality eth = new Personality();
             return View(eth);
         }
@@ -1848,7 +1836,7 @@ namespace MiveRex.Controllers
             {
                 et = eths[0];
             }
-            _Mongo.Delete<Religion>(et._id);
+            _Mongo.Delete<Personality>(et._id);
             return RedirectToAction("Personality");
         }
         #endregion
