@@ -93,7 +93,7 @@ namespace MiveRex
             // Apostrophes become backticks because this link ends up inside a single-quoted
             // JavaScript string. The title is escaped here and the whole URL is escaped again
             // below as a query value.
-            var url = ConfigurationManager.AppSettings["ShareLinkUrl"] + "/Feed/" + post.FeedPostId + "/" + Uri.EscapeDataString((post.Title ?? "").Replace("'", "`"));
+            var url = ConfigurationManager.AppSettings["ShareLinkUrl"].ToString() + "/Feed/" + post.FeedPostId + "/" + Uri.EscapeDataString((post.Title ?? "").Replace("'", "`"));
 
             // The popup size passed to popup_share is 800 by 320.
             var ShareLink = "javascript:popup_share('http://www.facebook.com/sharer.php?u=" + Uri.EscapeDataString(url) + "&t=Share',800,320)";
@@ -116,7 +116,7 @@ namespace MiveRex
                 post = posts[0];
             }
 
-            var url = ConfigurationManager.AppSettings["ShareLinkUrl"] + "/Feed/" + post.FeedPostId + "/" + Uri.EscapeDataString((post.Title ?? "").Replace("'", "`"));
+            var url = ConfigurationManager.AppSettings["ShareLinkUrl"].ToString() + "/Feed/" + post.FeedPostId + "/" + Uri.EscapeDataString((post.Title ?? "").Replace("'", "`"));
 
             // The share text is only the escaped post URL, with no separate title parameter.
             var ShareLink = "javascript:popup_share('http://twitter.com/home?status=" + Uri.EscapeDataString(url) + "',800,320)";
